@@ -164,6 +164,7 @@ public class CheckingForWheat : MonoBehaviour {
 
 	void StopWheatDropping()
 	{
+		Destroy (wheatDropping);
 	}
 
 

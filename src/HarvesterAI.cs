@@ -27,6 +27,7 @@ public class HarvesterAI : MonoBehaviour {
 		{
 			counter = 0;
 		}
+		oneTime = true;
 	
 	}
 	
