@@ -37,7 +37,7 @@ public class PlayerCart : MonoBehaviour {
 			// up to pace. Example: slider 2 with speed caught up to 2 moves 2*2*2 = 8 units per
 			// second.
 			transform.Translate (0, 0, Time.smoothDeltaTime * slider.GetComponent<UnityEngine.UI.Slider> ().value * speed * 2);
-			if (slider.GetComponent<UnityEngine.UI.Slider> ().value > 0f && slider.GetComponent<UnityEngine.UI.Slider> ().value < 1f) {
+			if (slider.GetComponent<UnityEngine.UI.Slider> ().value >= 0.3f && slider.GetComponent<UnityEngine.UI.Slider> ().value < 1f) {
 				speed = Mathf.Lerp (speed, slider.GetComponent<UnityEngine.UI.Slider> ().value, Time.smoothDeltaTime * 2);
 				if (oneTimeTapping) {
 					gameObject.GetComponent<AudioSource> ().PlayOneShot (horseSounds [0]); // hurried steps

@@ -54,9 +54,12 @@ public class SwitchPlayer : MonoBehaviour
             startLoading = true;
         }
     }
-    void OnTriggerExit()
+    void OnTriggerExit(Collider other)
     {
-        startLoading = false;
+        if (other.gameObject.tag == "Player")
+        {
+            startLoading = false;
+        }
     }
 
     void ActiveCartThings()

@@ -61,6 +61,7 @@ public class JobTests
 		var stopped = Show("Player", "send Slider value 0", "wait 0.02");
 		Assert.Contains("clip=Idle02", stopped);
 		Assert.Contains("played=[Steps, Steps, Neighing]", stopped);
+		Assert.Contains("clip=Idle02", Show("Player", "send Slider value 0.2", "wait 0.02"));
 		Assert.Contains("rotation (0.00, 13.00, 0.00)", Show("Player", "send Player MoveRight", "wait 1"));
 		Assert.Contains("rotation (0.00, 13.00, 0.00)", Show("Player", "send Player MoveLeft", "wait 1"));
 		Assert.Contains("rotation (0.00, 0.00, 0.00)", Show("Player", "send Player StopMovingRight", "wait 1"));
@@ -161,7 +162,7 @@ public class JobTests
 	[Fact]
 	public void LeavingTheParkingZoneStartsTheFillAgain()
 	{
-		Assert.Contains("fillAmount=0", Show("ParkingFill", "load 2", "wait 0.02", "send ParkingZone OnTriggerStay Player", "wait 2", "send ParkingZone OnTriggerExit", "wait 0.02"));
+		Assert.Contains("fillAmount=0", Show("ParkingFill", "load 2", "wait 0.02", "send ParkingZone OnTriggerStay Player", "wait 2", "send ParkingZone OnTriggerExit Player", "wait 0.02"));
 		Assert.StartsWith("Truck: active", Show("Truck", "send ParkingZone OnTriggerStay Player", "wait 2"));
 	}
 
