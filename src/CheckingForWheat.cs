@@ -119,7 +119,7 @@ public class CheckingForWheat : MonoBehaviour {
 	void InstantiateWheatStone()
 	{
 		if (pressed && oneTimeStone) {
-			instStone = Instantiate (wheatStone, wheatStonePosition.transform.position + new Vector3 (0, -1, 0), wheatStone.transform.rotation) as GameObject;
+			instStone = Instantiate (wheatStone, wheatStonePosition.transform.position + new Vector3 (0, -1, 0), wheatStone.transform.rotation);
 			InvokeRepeating("IncreaseSize", 1f, 2f);
 			oneTimeStone = false;
 		}
@@ -152,7 +152,7 @@ public class CheckingForWheat : MonoBehaviour {
 	void StartReducingPercentage()
 	{
 		if (percentageShow > 0f) {
-			wheatDropping = Instantiate (wheatDrop, pointDrop.transform.position, pointDrop.transform.rotation)as GameObject;
+			wheatDropping = Instantiate (wheatDrop, pointDrop.transform.position, pointDrop.transform.rotation);
 			Destroy (wheatDropping, 3f);
 
 			// The step depends on the frame time at the call. Example: 100 at smoothDeltaTime 0.02

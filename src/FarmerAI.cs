@@ -73,7 +73,7 @@ public class FarmerAI : MonoBehaviour {
 
  void OnCollisionEnter (Collision other){
 		if (other.gameObject.tag == "Player") {
-			GameObject dead = Instantiate (ragdObject, transform.position, transform.rotation) as GameObject;
+			Instantiate (ragdObject, transform.position, transform.rotation);
 			Destroy(gameObject);
 		}
 	}
