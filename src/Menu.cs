@@ -24,10 +24,10 @@ public class Menu : MonoBehaviour {
 	public void Update(){
 		
 		var CurrentAnimationState = _animator.GetCurrentAnimatorStateInfo(0);
-		var isHidden = CurrentAnimationState.IsName("Open");
+		var isShown = CurrentAnimationState.IsName("Open");
 		
 		// Clicks and input reach the panel only while layer 0 is in the state named Open.
-		_canvasGroup.blocksRaycasts = _canvasGroup.interactable = isHidden;
+		_canvasGroup.blocksRaycasts = _canvasGroup.interactable = isShown;
 		
 	}
 		
